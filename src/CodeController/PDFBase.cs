@@ -26,6 +26,12 @@ namespace BelviDex._PDF
                     case PDF_GT.XPageSize.A4_Rotate:
                         PDFBase.m_pageSize = PageSize.A4.Rotate();
                         break;
+                    case PDF_GT.XPageSize.LETTER_L:
+                        PDFBase.m_pageSize = PageSize.Letter.Rotate();
+                        break;
+                    case PDF_GT.XPageSize.LETTER_P:
+                        PDFBase.m_pageSize = PageSize.Letter;
+                        break;
                 }
                 
             }

@@ -210,6 +210,12 @@ namespace BelviDex.NET_PDF
                     case BelviDex._PDF.PDF_GT.XPageSize.A4_Rotate:
                         m_pageSize = PageSize.A4.Rotate();
                         break;
+                    case BelviDex._PDF.PDF_GT.XPageSize.LETTER_L:
+                        m_pageSize = PageSize.Letter.Rotate();
+                        break;
+                    case BelviDex._PDF.PDF_GT.XPageSize.LETTER_P:
+                        m_pageSize = PageSize.Letter;
+                        break;
                     default:
                         break;
                 }

@@ -305,6 +305,7 @@ namespace BelviDex.NET_XLS
                 foreach (XSheet sheet in _Project._sheets)
                 {
                      Microsoft.Office.Interop.Excel.Worksheet ws = _xls.GetFirstSheet();
+                     makeTiele(ref ws);
                      int r = 3;
                      foreach (XSystem sys in sheet._systems)
                      {
@@ -312,11 +313,11 @@ namespace BelviDex.NET_XLS
                          //SYSTEM                     
                          _xls.SetCellValue(ws, r,1, sys.system_name());
                          //MODEL
-                         _xls.SetCellValue(ws, r, 14, sys._odu.models());
-                         _xls.SetCellValue(ws, r, 15, sys._odu.odu_capacity());
+                         _xls.SetCellValue(ws, r, 11, sys._odu.models());
+                         _xls.SetCellValue(ws, r, 12, sys._odu.odu_capacity());
                          _xls.UniteCells(ws, r, 1, r + sys._idus.Count - 1, 1);
-                         _xls.UniteCells(ws, r, 14, r + sys._idus.Count - 1, 14);
-                         _xls.UniteCells(ws, r, 15, r + sys._idus.Count - 1, 15);
+                         _xls.UniteCells(ws, r, 11, r + sys._idus.Count - 1, 11);
+                         _xls.UniteCells(ws, r, 12, r + sys._idus.Count - 1, 12);
                           foreach (IDU idu in sys._idus)
                           {                 
 
@@ -334,7 +335,7 @@ namespace BelviDex.NET_XLS
                           }                             
                      }
 
-                     _xls.SetCellBorderLineStyle(ws, 4, 1, r, 15, Microsoft.Office.Interop.Excel.XlLineStyle.xlContinuous);
+                     _xls.SetCellBorderLineStyle(ws, 4, 1, r, 12, Microsoft.Office.Interop.Excel.XlLineStyle.xlContinuous);
                 }
                 _xls.SaveAs(xlsPath);
                 _xls.Close();

@@ -197,8 +197,24 @@ namespace BelviDex._PDF
         public enum XPageSize
         {            
             A4,
-            A4_Rotate
+            A4_Rotate,
+            LETTER_L,
+            LETTER_P
             
+        }
+        public static class FontStyle
+        {
+            public const int NORMAL = Font.NORMAL;
+            public const int BOLD = Font.BOLD;
+        }
+        public enum StyleValue
+        {
+            NORMAL = Font.NORMAL,
+            BOLD = Font.BOLD
+        }
+        public enum VAlignment
+        {
+            CENTER = Element.ALIGN_MIDDLE
         }
         public enum Alignment
         {
@@ -404,7 +420,7 @@ namespace BelviDex._PDF
 
                 if (!reader.IsEncrypted())
                 {
-                    Dictionary<string, string> info = reader.Info;
+                    System.util.INullValueDictionary<string, string> info = reader.Info;
 
                     info.Remove("Title");    //设置“标题”属性
 
