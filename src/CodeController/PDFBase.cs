@@ -78,6 +78,10 @@ namespace BelviDex._PDF
         /// 是否已经添加了页脚页码
         /// </summary>
         public static bool PAGE_NUMBER = false;
+        /// <summary>
+        /// 水印图片的路径
+        /// </summary>
+        protected static string m_WatermarkPath = "";
 
         /// <summary>
         /// 当前进行写操作的pdf子文件名列表
@@ -303,6 +307,7 @@ namespace BelviDex._PDF
             base.OnEndPage(writer, document);
             if (PAGE_NUMBER)
             {
+                PDF_GT.DrawWatermark(writer, document, m_WatermarkPath);
                 XHeader = this.GenerateHeader(writer);
                 if (XHeader != null)
                 {
@@ -452,6 +457,7 @@ namespace BelviDex._PDF
         /// <param name="watermarkPath"></param>
         public static void SetWatermark(string watermarkPath)
         {
+            m_WatermarkPath = watermarkPath;
         }
 
         /// <summary>

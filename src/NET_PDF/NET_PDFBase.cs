@@ -18,6 +18,10 @@ namespace BelviDex.NET_PDF
         /// </summary>
         public static int m_PageNums = 0;
         /// <summary>
+        /// 水印图片的路径
+        /// </summary>
+        protected static string m_WatermarkPath = "";
+        /// <summary>
         /// 文档打开事件处理函数
         /// </summary>
         /// <param name="writer"></param>
@@ -37,7 +41,7 @@ namespace BelviDex.NET_PDF
             base.OnCloseDocument(writer, document);
             if (!PAGE_NUMBER)
             {
-                m_PageNums += writer.PageNumber;
+                m_PageNums += writer.PageNumber - 1;
             }
         }
         /// <summary>
@@ -50,6 +54,7 @@ namespace BelviDex.NET_PDF
             base.OnEndPage(writer, document);
             if (PAGE_NUMBER)
             {
+                PDF_GT.DrawWatermark(writer, document, m_WatermarkPath);
                 XHeader = GenerateHeader(writer);
                 if (XHeader != null)
                 {
@@ -367,6 +372,7 @@ namespace BelviDex.NET_PDF
         /// <param name="watermarkPath">水印图片的路径</param>
         public void SetWatermark(string watermarkPath)
         {
+            m_WatermarkPath = watermarkPath;
         }
 
         /// <summary>
@@ -375,6 +381,7 @@ namespace BelviDex.NET_PDF
         /// <param name="bValue">true:设置  false:取消</param>
         public void SetHeaderAndFooterEvent(bool bValue)
         {
+            PAGE_NUMBER = bValue;
         }
 
         /// <summary>
