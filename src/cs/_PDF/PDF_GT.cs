@@ -256,7 +256,8 @@ namespace BelviDex._PDF
                 PdfReader reader = null;
                 iTextSharp.text.Document document = new iTextSharp.text.Document();
                 //创建PdfWriter对象，用来写入流中
-                PdfWriter writer = PdfWriter.GetInstance(document, new FileStream(outMergeFile, FileMode.Create));
+                FileStream output = new FileStream(outMergeFile, FileMode.Create);
+                PdfWriter writer = PdfWriter.GetInstance(document, output);
                 //打开文档
                 document.Open();
                 writer.PageEvent = fun;
@@ -291,6 +292,7 @@ namespace BelviDex._PDF
                     }
                 }
                 document.Close();
+                output.Close(); // iTextSharp.LGPLv2.Core leaves the stream open at Close
                 if (reader != null)
                 {
                     reader.Close();
@@ -315,7 +317,8 @@ namespace BelviDex._PDF
                 PdfReader reader;
                 iTextSharp.text.Document document = new iTextSharp.text.Document();
                 //创建PdfWriter对象，用来写入流中
-                PdfWriter writer = PdfWriter.GetInstance(document, new FileStream(outMergeFile, FileMode.Create));
+                FileStream output = new FileStream(outMergeFile, FileMode.Create);
+                PdfWriter writer = PdfWriter.GetInstance(document, output);
                 //打开文档
                 document.Open();
                 PdfContentByte cb = writer.DirectContent;
@@ -349,6 +352,7 @@ namespace BelviDex._PDF
                     }
                 }
                 document.Close();
+                output.Close(); // iTextSharp.LGPLv2.Core leaves the stream open at Close
             }
             catch (Exception e)
             {
@@ -467,10 +471,12 @@ namespace BelviDex._PDF
 
                     reader.Close();
 
-                    PdfStamper stamper = new PdfStamper(reader, new FileStream(OutputFileName, FileMode.Create, FileAccess.Write));
+                    FileStream output = new FileStream(OutputFileName, FileMode.Create, FileAccess.Write);
+                    PdfStamper stamper = new PdfStamper(reader, output);
 
                     stamper.MoreInfo = info;
                     stamper.Close(); 
+                    output.Close(); // iTextSharp.LGPLv2.Core leaves the stream open at Close
 
                 }
 
