@@ -79,9 +79,9 @@ namespace BelviDex._PDF
         /// </summary>
         public static bool PAGE_NUMBER = false;
         /// <summary>
-        /// 水印图片的路径
+        /// 水印图片（无文件时为null）
         /// </summary>
-        protected static string m_WatermarkPath = "";
+        protected static iTextSharp.text.Image m_Watermark = null;
 
         /// <summary>
         /// 当前进行写操作的pdf子文件名列表
@@ -307,7 +307,7 @@ namespace BelviDex._PDF
             base.OnEndPage(writer, document);
             if (PAGE_NUMBER)
             {
-                PDF_GT.DrawWatermark(writer, document, m_WatermarkPath);
+                PDF_GT.DrawWatermark(writer, document, m_Watermark);
                 XHeader = this.GenerateHeader(writer);
                 if (XHeader != null)
                 {
@@ -457,7 +457,7 @@ namespace BelviDex._PDF
         /// <param name="watermarkPath"></param>
         public static void SetWatermark(string watermarkPath)
         {
-            m_WatermarkPath = watermarkPath;
+            m_Watermark = File.Exists(watermarkPath) ? iTextSharp.text.Image.GetInstance(watermarkPath) : null;
         }
 
         /// <summary>

@@ -18,9 +18,9 @@ namespace BelviDex.NET_PDF
         /// </summary>
         public static int m_PageNums = 0;
         /// <summary>
-        /// 水印图片的路径
+        /// 水印图片（无文件时为null）
         /// </summary>
-        protected static string m_WatermarkPath = "";
+        protected static Image m_Watermark = null;
         /// <summary>
         /// 文档打开事件处理函数
         /// </summary>
@@ -54,7 +54,7 @@ namespace BelviDex.NET_PDF
             base.OnEndPage(writer, document);
             if (PAGE_NUMBER)
             {
-                PDF_GT.DrawWatermark(writer, document, m_WatermarkPath);
+                PDF_GT.DrawWatermark(writer, document, m_Watermark);
                 XHeader = GenerateHeader(writer);
                 if (XHeader != null)
                 {
@@ -372,7 +372,7 @@ namespace BelviDex.NET_PDF
         /// <param name="watermarkPath">水印图片的路径</param>
         public void SetWatermark(string watermarkPath)
         {
-            m_WatermarkPath = watermarkPath;
+            m_Watermark = System.IO.File.Exists(watermarkPath) ? Image.GetInstance(watermarkPath) : null;
         }
 
         /// <summary>

@@ -195,15 +195,14 @@ namespace BelviDex._PDF
         }
 
         /// <summary>
-        /// 在页面内容的下方居中绘制水印图片，缩放至页面大小；图片不存在则不绘制
+        /// 在页面内容的下方居中绘制水印图片，缩放至页面大小；无图片则不绘制
         /// </summary>
-        public static void DrawWatermark(PdfWriter writer, Document document, string watermarkPath)
+        public static void DrawWatermark(PdfWriter writer, Document document, Image image)
         {
-            if (!File.Exists(watermarkPath))
+            if (image == null)
             {
                 return;
             }
-            Image image = Image.GetInstance(watermarkPath);
             image.ScaleToFit(document.PageSize.Width, document.PageSize.Height);
             image.SetAbsolutePosition((document.PageSize.Width - image.ScaledWidth) / 2, (document.PageSize.Height - image.ScaledHeight) / 2);
             writer.DirectContentUnder.AddImage(image);
