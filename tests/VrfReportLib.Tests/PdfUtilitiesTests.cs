@@ -48,6 +48,15 @@ namespace VrfReportLib.Tests
         }
 
         [Fact]
+        public void MergerPdfFailsOnAMissingFile()
+        {
+            List<string> files = new List<string> { OnePage("present.pdf", PageSize.A4, "present"), Pdf.Temp("no-such.pdf") };
+
+            Assert.ThrowsAny<IOException>(() => PDF_GT.MergerPdf(files, Pdf.Temp("merged-missing.pdf")));
+            Assert.ThrowsAny<IOException>(() => PDF_GT.MergerPdf(files, Pdf.Temp("merged-missing-event.pdf"), new TestReportPDF()));
+        }
+
+        [Fact]
         public void PdfPropModSetsThePropertiesOfAJustMergedReport()
         {
             string pdf = Pdf.Temp("properties.pdf");

@@ -1,3 +1,4 @@
+using System.IO;
 using BelviDex.NET_PDF;
 using Xunit;
 
@@ -54,9 +55,14 @@ namespace VrfReportLib.Tests
         }
 
         [Fact]
-        public void MissingXmlReturnsFalse()
+        public void MissingXmlOrASectionThatFailsReturnsFalse()
         {
             Assert.False(VrfReportAPI.ExportReport(Pdf.Temp("no-such.xml"), Pdf.Temp("none.pdf"), true, true, true, true, true, true, true, true, true));
+
+            // a system without its indoor unit specification stops the report at that table
+            string xml = Pdf.Temp("no-idu-spec.xml");
+            File.WriteAllText(xml, "<project><standard_report><systems><system1/></systems></standard_report></project>");
+            Assert.False(VrfReportAPI.ExportReport(xml, Pdf.Temp("no-idu-spec.pdf"), false, false, false, false, false, false, false, false, true));
         }
     }
 }

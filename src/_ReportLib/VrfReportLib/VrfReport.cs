@@ -69,8 +69,12 @@ namespace BelviDex.NET_PDF
                 report.NewReport(path);
                 report.Open();
                 report.NewPage();
-                report.MakeReportPDF();
+                bool made = report.MakeReportPDF();
                 report.Close();
+                if (made == false)
+                {
+                    return false;
+                }
             }
             catch(Exception e)
             {

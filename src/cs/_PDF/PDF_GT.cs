@@ -300,6 +300,7 @@ namespace BelviDex._PDF
             catch (Exception e)
             {
                 string err = e.Message;
+                throw;
             }
         }
 
@@ -356,6 +357,7 @@ namespace BelviDex._PDF
             catch (Exception e)
             {
                 string err = e.Message;
+                throw;
             }
         }
         #endregion
