@@ -671,6 +671,8 @@ namespace BelviDex._PDF
             for (int i = 0; i < cells.Count(); i++)
             {
                 PdfPCell oldCell = cells[i];
+                if (oldCell == null) //被合并单元格覆盖的位置
+                    continue;
                 oldCell.BackgroundColor = new BaseColor(r, g, b);
                 XTable.Rows[row].GetCells()[i] = oldCell;
             }

@@ -683,6 +683,10 @@ namespace BelviDex.NET_PDF
             for (int i = 0; i < cells.Count(); i++)
             {
                 PdfPCell cell = cells[i];
+                if (cell == null) //被合并单元格覆盖的位置
+                {
+                    continue;
+                }
                 cell.BackgroundColor = new BaseColor(r, g, b);
                 XTable.Rows[row].GetCells()[i] = cell;
             }

@@ -1,5 +1,6 @@
 using BelviDex._PDF;
 using BelviDex.NET_PDF;
+using iTextSharp.text.pdf;
 using Xunit;
 
 namespace VrfReportLib.Tests
@@ -19,6 +20,11 @@ namespace VrfReportLib.Tests
             report.SetCellValue(1, 0, "Lobby", 1);
             report.MergerCell(0, 1, 1, 2);
             report.SetCellBgColor(1, 1, 219, 251, 219);
+            report.AppendTable();
+            report.CreateTable(new PdfPTable(3));
+            report.AppendCell("Outdoor Unit", 1, 2, 1, false);
+            report.AppendCell("MV-280", 1, 1, 1, false);
+            report.SetRowBgColor(0, 219, 251, 219);
             report.AppendTable();
             report.AddImage(Pdf.Image("wiring_diagram.png"), 80, PDF_GT.Alignment.A_LEFT);
             report.ResetPageSize(PDF_GT.XPageSize.A4_Rotate);

@@ -1,4 +1,6 @@
 using BelviDex._PDF;
+using iTextSharp.text;
+using iTextSharp.text.pdf;
 using Xunit;
 
 namespace VrfReportLib.Tests
@@ -17,6 +19,12 @@ namespace VrfReportLib.Tests
             PDFBase.CreateTable(PDF_GT.CreateTable(2, 2));
             PDFBase.SetCellValue(0, 0, "Model", 1, true, PDF_GT.FontFamily.CALIBRI);
             PDFBase.SetCellValue(1, 0, "FCU-28", 1, PDF_GT.FontFamily.CALIBRI);
+            PDFBase.AppendTable();
+            PdfPTable spans = new PdfPTable(3);
+            spans.AddCell(new PdfPCell(new Phrase("Outdoor Unit")) { Colspan = 2 });
+            spans.AddCell("MV-280");
+            PDFBase.CreateTable(spans);
+            PDFBase.SetRowBgColor(0, 219, 251, 219);
             PDFBase.AppendTable();
             PDFBase.AddImage(Pdf.Image("piping_diagram.png"));
             MSS_FCU.ResetPageSize(PDF_GT.XPageSize.LETTER_L);
