@@ -73,6 +73,19 @@ namespace Microsoft.Office.Interop.Excel
         }
 
         public object this[object Index] => new Worksheet(sheets[Convert.ToInt32(Index)]);
+
+        public int Count => sheets.Count;
+
+        /// <summary>A new worksheet after the given one, named as Excel names it: the first free SheetN.</summary>
+        public object Add(object After)
+        {
+            int number = sheets.Count + 1;
+            while (sheets["Sheet" + number] != null)
+                number++;
+            ExcelWorksheet added = sheets.Add("Sheet" + number);
+            sheets.MoveAfter(added.Name, ((Worksheet)After).Name);
+            return new Worksheet(added);
+        }
     }
 
     public class Worksheet
@@ -83,6 +96,8 @@ namespace Microsoft.Office.Interop.Excel
         {
             this.sheet = sheet;
         }
+
+        internal string Name => sheet.Name;
 
         public Range Cells => new Range(sheet, 1, 1, ExcelPackage.MaxRows, ExcelPackage.MaxColumns);
 

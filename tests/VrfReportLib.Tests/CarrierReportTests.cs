@@ -1,5 +1,6 @@
 using System.IO;
 using System.Linq;
+using System.Xml;
 using BelviDex.NET_XLS;
 using OfficeOpenXml;
 using OfficeOpenXml.Style;
@@ -34,6 +35,26 @@ namespace VrfReportLib.Tests
                 Assert.Equal(new[] { "A1:E1", "F1:L1", "A2:E2", "F2:J2", "K2:L2", "A4:A7", "K4:K7", "L4:L7" }, ws.MergedCells);
                 Assert.Equal(ExcelBorderStyle.Thin, ws.Cells["L9"].Style.Border.Right.Style);
                 Assert.Equal(ExcelBorderStyle.None, ws.Cells["M9"].Style.Border.Right.Style);
+            }
+        }
+
+        [Fact]
+        public void EverySheetOnAWorksheetOfItsOwn()
+        {
+            XmlDocument project = new XmlDocument();
+            project.Load(Pdf.SampleProject());
+            XmlNode report = project.SelectSingleNode("project/carrier_report");
+            report.AppendChild(project.CreateElement("sheet2")).AppendChild(report.FirstChild.LastChild.CloneNode(true));
+            string xml = Pdf.Temp("two-sheets.xml"), xlsx = Pdf.Temp("two-sheets.xlsx");
+            project.Save(xml);
+
+            Assert.True(VrfReportXls_Carrier.ExporeReport(xml, xlsx));
+
+            using (ExcelPackage package = new ExcelPackage(new FileInfo(xlsx)))
+            {
+                Assert.Equal(2, package.Workbook.Worksheets.Count);
+                Assert.Equal(new[] { "GROUP 1", "GROUP 2" }, new[] { "A4", "A9" }.Select(a => package.Workbook.Worksheets[1].Cells[a].Text));
+                Assert.Equal(new[] { "SYSTEM", "GROUP 2", "Director Office" }, new[] { "A3", "A4", "B4" }.Select(a => package.Workbook.Worksheets[2].Cells[a].Text));
             }
         }
 

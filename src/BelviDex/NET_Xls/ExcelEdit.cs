@@ -30,6 +30,18 @@ namespace BelviDex.NET_XLS
         }
 
         /// <summary>
+        /// 获取第index个工作表，工作簿中没有时在最后添加
+        /// </summary>
+        public Worksheet GetSheet(int index)
+        {
+            while (wb.Worksheets.Count < index)
+            {
+                wb.Worksheets.Add(After: wb.Worksheets[wb.Worksheets.Count]);
+            }
+            return (Worksheet)wb.Worksheets[index];
+        }
+
+        /// <summary>
         /// 获取区域
         /// </summary>
         protected Range GetRange(Worksheet ws, int startRow, int startColumn, int endRow, int endColumn)

@@ -304,7 +304,7 @@ namespace BelviDex.NET_XLS
                 _xls.Open(templatPath);
                 foreach (XSheet sheet in _Project._sheets)
                 {
-                     Microsoft.Office.Interop.Excel.Worksheet ws = _xls.GetFirstSheet();
+                     Microsoft.Office.Interop.Excel.Worksheet ws = _xls.GetSheet(_Project._sheets.IndexOf(sheet) + 1);
                      makeTiele(ref ws);
                      int r = 3;
                      foreach (XSystem sys in sheet._systems)
