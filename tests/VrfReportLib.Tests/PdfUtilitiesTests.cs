@@ -57,6 +57,22 @@ namespace VrfReportLib.Tests
         }
 
         [Fact]
+        public void CambriaIsReadFromItsCollection()
+        {
+            string pdf = Pdf.Temp("cambria.pdf");
+            Document document = new Document(PageSize.A4);
+            using (FileStream output = new FileStream(pdf, FileMode.Create))
+            {
+                PdfWriter.GetInstance(document, output);
+                document.Open();
+                document.Add(new Paragraph("Cambria body", PDF_GT.BaseFontAndSize(PDF_GT.FontFamily.CAMBRIA, 12, PDF_GT.FontStyle.NORMAL, BaseColor.Black)));
+                document.Close();
+            }
+
+            Assert.Contains("Cambria body", Pdf.Text(pdf));
+        }
+
+        [Fact]
         public void PdfPropModSetsThePropertiesOfAJustMergedReport()
         {
             string pdf = Pdf.Temp("properties.pdf");

@@ -146,7 +146,7 @@ namespace BelviDex._PDF
                     break;              
                 //Cambria 代表 剑桥
                 case FontFamily.CAMBRIA:
-                    fontName = "Cambria.ttc";
+                    fontName = "Cambria.ttc,0"; //字体集合文件需指定字体序号
                     break;
                 //Calibri
                 case FontFamily.CALIBRI:
