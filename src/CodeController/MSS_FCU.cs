@@ -93,7 +93,7 @@ namespace BelviDex._PDF
         public override PdfPTable GenerateFooter(PdfWriter writer)
         {
             PdfPTable footer = new PdfPTable(1);
-            PdfPCell cellFooter = PDF_GT.GenerateNoBorderCell(Element.ALIGN_RIGHT, Element.ALIGN_CENTER);
+            PdfPCell cellFooter = PDF_GT.GenerateNoBorderCell(Element.ALIGN_RIGHT, Element.ALIGN_MIDDLE);
             cellFooter.Phrase = new Paragraph(writer.PageNumber.ToString() + " / " + PDFBase.PageNums.ToString(),PDFBase.FontFooter);
             footer.AddCell(cellFooter);
 

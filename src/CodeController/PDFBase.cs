@@ -615,7 +615,7 @@ namespace BelviDex._PDF
             Phrase p = new Phrase(value, fBoldV);
             PdfPCell cell = new PdfPCell(p);
             cell.HorizontalAlignment = alignment;
-            cell.VerticalAlignment = Element.ALIGN_CENTER;
+            cell.VerticalAlignment = Element.ALIGN_MIDDLE;
             cell.BackgroundColor = oldCell.BackgroundColor;
             cell.Rowspan = oldCell.Rowspan;
             cell.Colspan = oldCell.Colspan;
@@ -634,7 +634,7 @@ namespace BelviDex._PDF
             Phrase p = new Phrase(value, fBoldV);
             PdfPCell cell = new PdfPCell(p);
             cell.HorizontalAlignment = alignment;            
-            cell.VerticalAlignment = Element.ALIGN_CENTER;
+            cell.VerticalAlignment = Element.ALIGN_MIDDLE;
             cell.BackgroundColor = oldCell.BackgroundColor;
             cell.Rowspan = oldCell.Rowspan;
             cell.Colspan = oldCell.Colspan;
@@ -694,7 +694,7 @@ namespace BelviDex._PDF
             oldCell.Colspan = colspan;
             oldCell.Rowspan = rowspan;            
             oldCell.HorizontalAlignment = Element.ALIGN_CENTER;
-            oldCell.VerticalAlignment = Element.ALIGN_CENTER;
+            oldCell.VerticalAlignment = Element.ALIGN_MIDDLE;
             XTable.Rows[row].GetCells()[col]= oldCell;
         }
 
@@ -743,7 +743,7 @@ namespace BelviDex._PDF
             oldCell.Colspan = colspan;
             oldCell.Rowspan = rowspan;
             oldCell.HorizontalAlignment = (int)alignment;
-            oldCell.VerticalAlignment = Element.ALIGN_CENTER;
+            oldCell.VerticalAlignment = Element.ALIGN_MIDDLE;
             oldCell.AddElement(img);
             XTable.Rows[row].GetCells()[col] = oldCell;
         }

@@ -96,7 +96,7 @@ namespace BelviDex.NET_PDF
         /// <param name="horizontalAlignment"></param>
         /// <param name="verticalAlignment"></param>
         /// <returns></returns>
-        public PdfPCell GenerateNoBorderCell(int horizontalAlignment = 0, int verticalAlignment = 1)
+        public PdfPCell GenerateNoBorderCell(int horizontalAlignment = 0, int verticalAlignment = Element.ALIGN_MIDDLE)
         {
             PdfPCell cell = new PdfPCell();
             cell.BorderWidthBottom = 0;
@@ -118,7 +118,7 @@ namespace BelviDex.NET_PDF
         /// <param name="horizontalAlignment"></param>
         /// <param name="verticalAlignment"></param>
         /// <returns></returns>
-        public PdfPCell GenerateBorderCell(float bottom, float left, float top, float right, int horizontalAlignment = 0, int verticalAlignment = 1)
+        public PdfPCell GenerateBorderCell(float bottom, float left, float top, float right, int horizontalAlignment = 0, int verticalAlignment = Element.ALIGN_MIDDLE)
         {
             PdfPCell cell = new PdfPCell();
             cell.BorderWidthBottom = bottom;

@@ -920,7 +920,7 @@ namespace BelviDex.NET_PDF
         public override PdfPTable GenerateFooter(PdfWriter writer)
         {
             PdfPTable footer = new PdfPTable(1);
-            PdfPCell cell = BelviDex._PDF.PDF_GT.GenerateNoBorderCell((int)iTextSharp.text.Element.ALIGN_RIGHT, (int)iTextSharp.text.Element.ALIGN_CENTER);
+            PdfPCell cell = BelviDex._PDF.PDF_GT.GenerateNoBorderCell((int)iTextSharp.text.Element.ALIGN_RIGHT, (int)iTextSharp.text.Element.ALIGN_MIDDLE);
             cell.Phrase = new Paragraph(writer.PageNumber.ToString() + " / " + m_PageNums.ToString(), FontFooter);
             footer.AddCell(cell);
 

@@ -186,7 +186,7 @@ namespace BelviDex.NET_PDF
         {
             PdfPTable ftable = new PdfPTable(1);
 
-            PdfPCell cell = PDF_GT.GenerateNoBorderCell(PdfPCell.ALIGN_RIGHT, 1);
+            PdfPCell cell = PDF_GT.GenerateNoBorderCell(PdfPCell.ALIGN_RIGHT, PdfPCell.ALIGN_MIDDLE);
             cell.Phrase = new Paragraph("" + writer.PageNumber, FontFooter);
             ftable.AddCell(cell);
 

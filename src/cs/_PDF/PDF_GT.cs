@@ -92,12 +92,12 @@ namespace BelviDex._PDF
             float[] width = { w1, w2, w3, w4, w5,w6 };
             return CreateTable(row, width);
         }
-        public static PdfPCell GenerateNoBorderCell(int horizontalAlignment = Element.ALIGN_LEFT, int verticalAlignment = Element.ALIGN_CENTER)
+        public static PdfPCell GenerateNoBorderCell(int horizontalAlignment = Element.ALIGN_LEFT, int verticalAlignment = Element.ALIGN_MIDDLE)
         {
             return GenerateBorderCell(0.0f, 0.0f, 0.0f, 0.0f, horizontalAlignment, verticalAlignment);
         }
 
-        public static PdfPCell GenerateBorderCell(float bottom, float left, float top, float right, int horizontalAlignment = Element.ALIGN_LEFT, int verticalAlignment = Element.ALIGN_CENTER)
+        public static PdfPCell GenerateBorderCell(float bottom, float left, float top, float right, int horizontalAlignment = Element.ALIGN_LEFT, int verticalAlignment = Element.ALIGN_MIDDLE)
         {
             PdfPCell cell = new PdfPCell();
             cell.BorderWidthBottom = bottom;
