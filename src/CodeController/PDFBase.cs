@@ -367,7 +367,7 @@ namespace BelviDex._PDF
                 {
                     System.IO.Directory.CreateDirectory(m_SubPdfFileDic);
                 }
-                m_CurrentPdfFileName = string.Format("{0}\\{1}_{2}.pdf", m_SubPdfFileDic, System.IO.Path.GetFileNameWithoutExtension(m_EndPdfReportName), DateTime.Now.ToFileTime().ToString());
+                m_CurrentPdfFileName = string.Format("{0}\\{1}_{2}_{3}.pdf", m_SubPdfFileDic, System.IO.Path.GetFileNameWithoutExtension(m_EndPdfReportName), DateTime.Now.ToFileTime().ToString(), m_SubPdfFilesList.Count);
 
                 XDocument = new Document(m_pageSize, MarginLeft, MarginRight, MarginTop + HeaderHeight, MarginBottom);
                 XWriter = PdfWriter.GetInstance(XDocument, new FileStream(m_CurrentPdfFileName, System.IO.FileMode.Create));
@@ -430,7 +430,7 @@ namespace BelviDex._PDF
 
                 XPage = size;
                 
-                m_CurrentPdfFileName = string.Format("{0}\\{1}_{2}.pdf", m_SubPdfFileDic, System.IO.Path.GetFileNameWithoutExtension(m_EndPdfReportName), DateTime.Now.ToFileTime().ToString());
+                m_CurrentPdfFileName = string.Format("{0}\\{1}_{2}_{3}.pdf", m_SubPdfFileDic, System.IO.Path.GetFileNameWithoutExtension(m_EndPdfReportName), DateTime.Now.ToFileTime().ToString(), m_SubPdfFilesList.Count);
 
                 XDocument = new Document(m_pageSize, MarginLeft, MarginRight, MarginTop + HeaderHeight, MarginBottom);
                 XWriter = PdfWriter.GetInstance(XDocument, new FileStream(m_CurrentPdfFileName, System.IO.FileMode.Create));
@@ -612,6 +612,8 @@ namespace BelviDex._PDF
                 return;
             iTextSharp.text.Font fBoldV = PDF_GT.BaseFontAndSize(baseFont, BodyFontSize, bBold ? PDF_GT.FontStyle.BOLD : PDF_GT.FontStyle.NORMAL, BaseColor.BLACK);
             PdfPCell oldCell = XTable.Rows[row].GetCells()[col];
+            if (oldCell == null) //被合并单元格覆盖的位置
+                return;
             Phrase p = new Phrase(value, fBoldV);
             PdfPCell cell = new PdfPCell(p);
             cell.HorizontalAlignment = alignment;
@@ -631,6 +633,8 @@ namespace BelviDex._PDF
             bool bBold = IsTableTitleBold && row == 0 ;
             iTextSharp.text.Font fBoldV = PDF_GT.BaseFontAndSize(baseFont, BodyFontSize, bBold ? PDF_GT.FontStyle.BOLD : PDF_GT.FontStyle.NORMAL, BaseColor.BLACK);
             PdfPCell oldCell = XTable.Rows[row].GetCells()[col];
+            if (oldCell == null) //被合并单元格覆盖的位置
+                return;
             Phrase p = new Phrase(value, fBoldV);
             PdfPCell cell = new PdfPCell(p);
             cell.HorizontalAlignment = alignment;            

@@ -311,7 +311,7 @@ namespace BelviDex.NET_PDF
                 {
                     System.IO.Directory.CreateDirectory(m_SubPdfFileDic);
                 }
-                m_CurrentPdfFileName = string.Format("{0}\\{1}_{2}.pdf", m_SubPdfFileDic, System.IO.Path.GetFileNameWithoutExtension(m_EndPdfReportName), System.DateTime.Now.ToFileTime().ToString());
+                m_CurrentPdfFileName = string.Format("{0}\\{1}_{2}_{3}.pdf", m_SubPdfFileDic, System.IO.Path.GetFileNameWithoutExtension(m_EndPdfReportName), System.DateTime.Now.ToFileTime().ToString(), m_SubPdfFilesList.Count);
                      
                 XDocument = new Document(m_pageSize, this.MarginLeft, this.MarginRight, this.MarginTop + this.HeaderHeight, this.MarginBottom);
                 XWriter = PdfWriter.GetInstance(XDocument, new System.IO.FileStream(m_CurrentPdfFileName, System.IO.FileMode.Create));
@@ -344,7 +344,7 @@ namespace BelviDex.NET_PDF
             XDocument = null;
             XPage = size;
 
-            m_CurrentPdfFileName = string.Format("{0}\\{1}_{2}.pdf", m_SubPdfFileDic, System.IO.Path.GetFileNameWithoutExtension(m_EndPdfReportName), System.DateTime.Now.ToFileTime().ToString());
+            m_CurrentPdfFileName = string.Format("{0}\\{1}_{2}_{3}.pdf", m_SubPdfFileDic, System.IO.Path.GetFileNameWithoutExtension(m_EndPdfReportName), System.DateTime.Now.ToFileTime().ToString(), m_SubPdfFilesList.Count);
             XDocument = new Document(m_pageSize, this.MarginLeft, this.MarginRight, this.MarginTop + this.HeaderHeight, this.MarginBottom);
             XWriter = PdfWriter.GetInstance(XDocument, new System.IO.FileStream(m_CurrentPdfFileName, System.IO.FileMode.Create));
 
@@ -639,6 +639,10 @@ namespace BelviDex.NET_PDF
             }
             Font baseFontBody = BelviDex._PDF.PDF_GT.BaseFontAndSize(baseFont, BodyFontSize, (int)(bBold ? BelviDex._PDF.PDF_GT.StyleValue.BOLD : BelviDex._PDF.PDF_GT.StyleValue.NORMAL), BaseColor.BLACK);
             PdfPCell oldCell = XTable.Rows[row].GetCells()[col];
+            if (oldCell == null) //被合并单元格覆盖的位置
+            {
+                return;
+            }
             Phrase phrase = new Phrase(value, baseFontBody);
             PdfPCell cell = new PdfPCell(phrase);
             cell.HorizontalAlignment = alignment;

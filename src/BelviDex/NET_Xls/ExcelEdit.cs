@@ -89,7 +89,8 @@ namespace BelviDex.NET_XLS
             Range range = GetRange(ws, startRow, startColumn, endRow, endColumn);
             range.Font.Size = size;
             range.Font.Name = name;
-            range.Font.Color = System.Drawing.ColorTranslator.ToOle(System.Drawing.Color.FromName(color.ToString()));
+            //ConsoleColor.DarkYellow 在 System.Drawing 中名为 Olive
+            range.Font.Color = System.Drawing.ColorTranslator.ToOle(System.Drawing.Color.FromName(color == ConsoleColor.DarkYellow ? "Olive" : color.ToString()));
             range.HorizontalAlignment = horizontalAlignment;
         }
 
@@ -122,7 +123,10 @@ namespace BelviDex.NET_XLS
         /// </summary>
         public void Close()
         {
-            wb.Close();
+            if (wb != null)
+            {
+                wb.Close();
+            }
             app.Quit();
             wb = null;
             app = null;

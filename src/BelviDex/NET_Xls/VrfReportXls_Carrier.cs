@@ -18,12 +18,13 @@ namespace BelviDex.NET_XLS
             VrfProjectXls_Carrier rt = new VrfProjectXls_Carrier();
             if (!File.Exists(path))
                 return null;
+            XmlReader xr = null;
             try
             {
                 XmlDocument xdoc = new XmlDocument();
                 XmlReaderSettings set = new XmlReaderSettings();
                 set.IgnoreComments = true;           
-                XmlReader xr = XmlReader.Create(path, set);
+                xr = XmlReader.Create(path, set);
                 xdoc.Load(xr);
                 XmlNode root = xdoc.SelectSingleNode("project/carrier_report");
                 if (root != null)
@@ -39,6 +40,8 @@ namespace BelviDex.NET_XLS
             catch (Exception ex)
             {
                 String temp = ex.Message;
+                if (xr != null)
+                    xr.Close();
                 return null;
             }
             return rt;
@@ -343,6 +346,8 @@ namespace BelviDex.NET_XLS
             }
             catch (Exception exps)
             {
+                if (_xls.app != null)
+                    _xls.Close();
                 MessageBox.Show(exps.Message);
                 return false;
             }

@@ -26,6 +26,7 @@ namespace BelviDex.NET_PDF
                 return null;
             }
 
+            XmlReader reader = null;
             try
             {
                 XmlDocument document = new XmlDocument();
@@ -34,7 +35,7 @@ namespace BelviDex.NET_PDF
                 XmlReaderSettings settings = new XmlReaderSettings();
                 settings.IgnoreComments = true;
 
-                XmlReader reader = XmlReader.Create(path, settings);
+                reader = XmlReader.Create(path, settings);
                 document.Load(reader);
 
                 XmlNode std_report = document.SelectSingleNode("project/standard_report");
@@ -64,6 +65,10 @@ namespace BelviDex.NET_PDF
             catch(Exception e)
             {
                 String a = e.Message;
+                if (reader != null)
+                {
+                    reader.Close();
+                }
                 return null;
             }
 
@@ -243,9 +248,9 @@ namespace BelviDex.NET_PDF
         {
             try
             {
-                _Title1 = ((XmlElement)node).Attributes["title1"].Value;
-                _Title2 = ((XmlElement)node).Attributes["title2"].Value;
-                _Title3 = ((XmlElement)node).Attributes["title3"].Value;
+                _Title1 = ((XmlElement)node).Attributes["title1"]?.Value ?? _Title1;
+                _Title2 = ((XmlElement)node).Attributes["title2"]?.Value ?? _Title2;
+                _Title3 = ((XmlElement)node).Attributes["title3"]?.Value ?? _Title3;
                 
             }
             catch

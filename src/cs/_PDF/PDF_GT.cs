@@ -289,6 +289,8 @@ namespace BelviDex._PDF
                             cb.AddTemplate(newPage, 1f, 0, 0, 1f, 0, 0);
                         }
                     }
+                    writer.FreeReader(reader); //写入本文件的页面后释放
+                    reader.Close();
                 }
                 document.Close();
                 output.Close(); // iTextSharp.LGPLv2.Core leaves the stream open at Close
@@ -350,6 +352,8 @@ namespace BelviDex._PDF
                             cb.AddTemplate(newPage, 1f, 0, 0, 1f, 0, 0);
                         }
                     }
+                    writer.FreeReader(reader); //写入本文件的页面后释放
+                    reader.Close();
                 }
                 document.Close();
                 output.Close(); // iTextSharp.LGPLv2.Core leaves the stream open at Close
@@ -409,6 +413,8 @@ namespace BelviDex._PDF
             // 关闭pdf读入流对象
 
             document.Close();
+            fs.Close(); // iTextSharp.LGPLv2.Core leaves the stream open at Close
+            reader.Close();
 
 
 
