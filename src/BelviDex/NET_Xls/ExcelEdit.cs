@@ -22,14 +22,6 @@ namespace BelviDex.NET_XLS
         }
 
         /// <summary>
-        /// 获取第一个工作表
-        /// </summary>
-        public Worksheet GetFirstSheet()
-        {
-            return (Worksheet)wb.Worksheets[1];
-        }
-
-        /// <summary>
         /// 获取第index个工作表，工作簿中没有时在最后添加
         /// </summary>
         public Worksheet GetSheet(int index)
