@@ -62,9 +62,8 @@ namespace BelviDex.NET_PDF
 
                 reader.Close();
             }
-            catch(Exception e)
+            catch(Exception)
             {
-                String a = e.Message;
                 if (reader != null)
                 {
                     reader.Close();
@@ -125,9 +124,8 @@ namespace BelviDex.NET_PDF
                                 head = head.Replace("value", ""); //  drop "Value"
                                 tab.column_head.Add(int.Parse(head), att.Value);
                             }
-                            catch(Exception e)
+                            catch(Exception)
                             {
-                                String a = e.Message;
 
                             }
 
@@ -149,25 +147,22 @@ namespace BelviDex.NET_PDF
                                     head = head.Replace("value", ""); //  drop "Value"
                                     Row.Add(int.Parse(head), att.Value);
                                 }
-                                catch (Exception e)
+                                catch (Exception)
                                 {
-                                    String b = e.Message;
                                 }
 
                             }
                             tab.rowList.Add(idx, Row);
                             idx++;
                         }
-                        catch(Exception e)
+                        catch(Exception)
                         {
-                            String a = e.Message;
                         }
                     }
                 }
             }
-            catch (Exception e)
+            catch (Exception)
             {
-                String a = e.Message;
                 return false;
             }
             return true;

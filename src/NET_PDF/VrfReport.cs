@@ -76,9 +76,8 @@ namespace BelviDex.NET_PDF
                     return false;
                 }
             }
-            catch(Exception e)
+            catch(Exception)
             {
-                String a = e.Message;
                 return false;
             }
 
@@ -234,9 +233,8 @@ namespace BelviDex.NET_PDF
                 if (m_bPrint[PRINT_P] == true) PrintPrice();
 
             }
-            catch (Exception e)
+            catch (Exception)
             {
-                String a = e.Message;
                 return false;
             }
 
@@ -294,9 +292,8 @@ namespace BelviDex.NET_PDF
                     idx++;
 
                 }
-                catch(Exception e)
+                catch(Exception)
                 {
-                    String a = e.Message;
                 }
             }
 
@@ -441,9 +438,8 @@ namespace BelviDex.NET_PDF
                 }
                 AppendTable();
             }
-            catch (Exception e)
+            catch (Exception)
             {
-                String aaaa = e.Message;
             }
         }
 

@@ -128,7 +128,6 @@ namespace BelviDex._PDF
             BaseFont.AddToResourceSearch("iTextAsian.dll");
             BaseFont.AddToResourceSearch("iTextAsianCmaps.dll");
 
-            BaseFont baseFont;
             string fontName = "";
             switch (fontfamily)
             {
@@ -160,21 +159,17 @@ namespace BelviDex._PDF
             //探测到 系统 的字体库 所在目录
             string fontPath = Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.Fonts), fontName);
 
-            baseFont = iTextSharp.text.pdf.BaseFont.CreateFont(fontPath, encoding, embedded);
-            return baseFont;
+            return iTextSharp.text.pdf.BaseFont.CreateFont(fontPath, encoding, embedded);
         }
         //设置 BaseFont，尺寸，样式和颜色
         public static Font BaseFontAndSize(FontFamily fontfamily, float size, int style, BaseColor baseColor)
         {
             BaseFont baseFont = GetBaseFont(fontfamily, "Identity-H", false);
-            Font font = null;
             int st = style < -1 ? 0 : style;
             //Style:0=常规,1=粗体,2=斜体,3=粗斜体
 
 
-            font = new Font(baseFont, size, st, baseColor);
-
-            return font;
+            return new Font(baseFont, size, st, baseColor);
         }
 
         #endregion
@@ -299,9 +294,8 @@ namespace BelviDex._PDF
                     reader.Close();
                 }
             }
-            catch (Exception e)
+            catch (Exception)
             {
-                string err = e.Message;
                 throw;
             }
         }
@@ -358,9 +352,8 @@ namespace BelviDex._PDF
                 document.Close();
                 output.Close(); // iTextSharp.LGPLv2.Core leaves the stream open at Close
             }
-            catch (Exception e)
+            catch (Exception)
             {
-                string err = e.Message;
                 throw;
             }
         }
@@ -436,8 +429,6 @@ namespace BelviDex._PDF
         public void PdfPropMod(string m_EndPdfReportName)
         {
 
-            string OutputFileName = m_EndPdfReportName;
-
             try
             {
 
@@ -478,7 +469,7 @@ namespace BelviDex._PDF
 
                     reader.Close();
 
-                    FileStream output = new FileStream(OutputFileName, FileMode.Create, FileAccess.Write);
+                    FileStream output = new FileStream(m_EndPdfReportName, FileMode.Create, FileAccess.Write);
                     PdfStamper stamper = new PdfStamper(reader, output);
 
                     stamper.MoreInfo = info;

@@ -37,9 +37,8 @@ namespace BelviDex.NET_XLS
                 }
                 xr.Close();
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                String temp = ex.Message;
                 if (xr != null)
                     xr.Close();
                 return null;
@@ -102,12 +101,10 @@ namespace BelviDex.NET_XLS
         {
             try
             {
-                String temp = _items["system_name"];
-                return temp;
+                return _items["system_name"];
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                String temp = ex.Message;
                 return String.Empty;
             }
         }
@@ -132,9 +129,8 @@ namespace BelviDex.NET_XLS
                 this.name = ((XmlElement) node).Attributes["Name"].Value;
                 this.value = ((XmlElement) node).Attributes["Value"].Value;
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                String temp = ex.Message;
             }
         }
     }
@@ -177,12 +173,10 @@ namespace BelviDex.NET_XLS
         {
             try
             {
-                String temp = _items["odu_capacity"];
-                return temp;
+                return _items["odu_capacity"];
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                String temp = ex.Message;
                 return String.Empty;
             }
         }
@@ -206,13 +200,11 @@ namespace BelviDex.NET_XLS
         {
             try
             {
-                    string item = _items[key];
-                    return item;
+                    return _items[key];
 
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                String temp = ex.Message;
                 return String.Empty;
             }
         }
@@ -239,7 +231,6 @@ namespace BelviDex.NET_XLS
             }
             catch (Exception ex)
             {
-                String temp = ex.Message;
                 System.Windows.Forms.MessageBox.Show(ex.Message);
                 return false;
             }
