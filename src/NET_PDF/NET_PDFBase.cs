@@ -908,7 +908,7 @@ namespace BelviDex.NET_PDF
         public override PdfPTable GenerateHeader(PdfWriter writer)
         {
             PdfPTable header = new PdfPTable(1);
-            PdfPCell cell = BelviDex._PDF.PDF_GT.GenerateBorderCell(0.5F, 0, 0, 0, (int)iTextSharp.text.Element.ALIGN_RIGHT, (int)iTextSharp.text.Element.ALIGN_BOTTOM);
+            PdfPCell cell = BelviDex._PDF.PDF_GT.GenerateBorderCell(0.5F, 0, 0, 0, iTextSharp.text.Element.ALIGN_RIGHT, iTextSharp.text.Element.ALIGN_BOTTOM);
             cell.Phrase = new Paragraph("测试页眉", FontHeader);
 
             header.AddCell(cell);
@@ -924,7 +924,7 @@ namespace BelviDex.NET_PDF
         public override PdfPTable GenerateFooter(PdfWriter writer)
         {
             PdfPTable footer = new PdfPTable(1);
-            PdfPCell cell = BelviDex._PDF.PDF_GT.GenerateNoBorderCell((int)iTextSharp.text.Element.ALIGN_RIGHT, (int)iTextSharp.text.Element.ALIGN_MIDDLE);
+            PdfPCell cell = BelviDex._PDF.PDF_GT.GenerateNoBorderCell(iTextSharp.text.Element.ALIGN_RIGHT, iTextSharp.text.Element.ALIGN_MIDDLE);
             cell.Phrase = new Paragraph(writer.PageNumber.ToString() + " / " + m_PageNums.ToString(), FontFooter);
             footer.AddCell(cell);
 

@@ -80,7 +80,7 @@ namespace BelviDex.NET_PDF
 
             try
             {
-                items._Title = ((XmlElement)node).Attributes["title"].Value;
+                items._Title = node.Attributes["title"].Value;
             }
             catch
             {
@@ -90,7 +90,7 @@ namespace BelviDex.NET_PDF
             foreach (XmlNode item in node.ChildNodes)
             {
                 XmlElement elem = (XmlElement)item;
-                Item New_Item = new Item(elem.GetAttribute("Name").ToString(), elem.GetAttribute("Value").ToString());
+                Item New_Item = new Item(elem.GetAttribute("Name"), elem.GetAttribute("Value"));
                 items._items.Add(New_Item );
             }
         }
@@ -101,7 +101,7 @@ namespace BelviDex.NET_PDF
             {
                 try
                 {
-                    tab._Title = ((XmlElement)node).Attributes["title"].Value;
+                    tab._Title = node.Attributes["title"].Value;
                 }
                 catch
                 {
@@ -243,9 +243,9 @@ namespace BelviDex.NET_PDF
         {
             try
             {
-                _Title1 = ((XmlElement)node).Attributes["title1"]?.Value ?? _Title1;
-                _Title2 = ((XmlElement)node).Attributes["title2"]?.Value ?? _Title2;
-                _Title3 = ((XmlElement)node).Attributes["title3"]?.Value ?? _Title3;
+                _Title1 = node.Attributes["title1"]?.Value ?? _Title1;
+                _Title2 = node.Attributes["title2"]?.Value ?? _Title2;
+                _Title3 = node.Attributes["title3"]?.Value ?? _Title3;
                 
             }
             catch
@@ -260,13 +260,13 @@ namespace BelviDex.NET_PDF
                 switch(item.Name)
                 {
                     case "Item":
-                        if("piping_diagram" == elem.GetAttribute("Name").ToString())
+                        if("piping_diagram" == elem.GetAttribute("Name"))
                         {
-                            _PipingDiagram = elem.GetAttribute("Value").ToString();
+                            _PipingDiagram = elem.GetAttribute("Value");
                         }                        
-                        if("wiring_diagram" == elem.GetAttribute("Name").ToString())
+                        if("wiring_diagram" == elem.GetAttribute("Name"))
                         {
-                            _WiringDiagram = elem.GetAttribute("Value").ToString();
+                            _WiringDiagram = elem.GetAttribute("Value");
                         }
                         break;
                     case "commbin_link_model_diagram": 

@@ -267,22 +267,22 @@ namespace BelviDex.NET_PDF
 
         void AppendVrfTable(vrfTable table, float[] widths, PDF_GT.Alignment alignment, bool brow1, bool bcol1)
         {
-            CreateTable(PDF_GT.CreateTable((table).rowList.Count + 1, widths), 100, alignment);
+            CreateTable(PDF_GT.CreateTable(table.rowList.Count + 1, widths), 100, alignment);
             SetVrfTableColor(brow1, bcol1);
 
             int idx = 0;
-            for (int i = 0; i < (table).column_head.Count; i++)
+            for (int i = 0; i < table.column_head.Count; i++)
             {
-                SetCellValue(idx, i, (table).column_head[i], 1); 
+                SetCellValue(idx, i, table.column_head[i], 1); 
             }
 
        
             idx = 1;
-            for (int i = 0; i < (table).rowList.Count; i++)
+            for (int i = 0; i < table.rowList.Count; i++)
             {
                 try
                 {
-                    Dictionary<int, String> row = (table).rowList[i];
+                    Dictionary<int, String> row = table.rowList[i];
 
                     for (int j = 0; j < row.Count; j++)
                     {
@@ -333,19 +333,19 @@ namespace BelviDex.NET_PDF
 
             if (col1 != 0)
             {
-                SetCellValue(row, 0, (table).column_head[0], 1);
-                SetCellValue(row, 1, (table).column_head[1], 1);
+                SetCellValue(row, 0, table.column_head[0], 1);
+                SetCellValue(row, 1, table.column_head[1], 1);
             }
 
-            for (int j = 0, i = col1; j < ((table).column_head.Count) && (i <= col2) ; j++, i++)
+            for (int j = 0, i = col1; j < (table.column_head.Count) && (i <= col2) ; j++, i++)
             {
-                SetCellValue(row, j + idx, (table).column_head[i], 1);
+                SetCellValue(row, j + idx, table.column_head[i], 1);
             }
 
             row = 1;
-            for (int i = 0; i < (table).rowList.Count; i++)
+            for (int i = 0; i < table.rowList.Count; i++)
             {
-                Dictionary<int, String> rows = (table).rowList[i];
+                Dictionary<int, String> rows = table.rowList[i];
                 if (col1 != 0)
                 {
                     SetCellValue(row, 0, rows[0], 1);
@@ -383,7 +383,7 @@ namespace BelviDex.NET_PDF
                 XTable.WidthPercentage = 100;
                 XTable.HorizontalAlignment = 1;
 
-                for (int col = 0; (col < (table).column_head.Count) && (col <= col2); col++)
+                for (int col = 0; (col < table.column_head.Count) && (col <= col2); col++)
                 {
                         AppendCell(table.column_head[col], 1, 1, 1, false, 219, 251, 219);
                 }
@@ -392,7 +392,7 @@ namespace BelviDex.NET_PDF
                 {
                     Dictionary<int, string> rowList = table.rowList[row];
 
-                    for (int col = 0; (col < (table).column_head.Count) && (col <= col2); col++)
+                    for (int col = 0; (col < table.column_head.Count) && (col <= col2); col++)
                     {
                         String value = rowList[col];
                         int    rows = 1;
@@ -538,7 +538,7 @@ namespace BelviDex.NET_PDF
 
                     int tableColums = tab.column_head.Count;
                     float[] widths = PDF_GT.TableWidth(tableColums);
-                    float width = 9.0f / (float)(tableColums - 1);
+                    float width = 9.0f / (tableColums - 1);
                     for(int i=1; i<widths.Length; i++)
                     {
                         widths[i] = width;

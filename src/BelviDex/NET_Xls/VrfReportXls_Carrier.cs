@@ -82,7 +82,7 @@ namespace BelviDex.NET_XLS
                 switch (child.Name)
                 {
                     case "Item":
-                        _items.Add(((XmlElement) child).Attributes["Name"].Value, ((XmlElement) child).Attributes["Value"].Value);
+                        _items.Add(child.Attributes["Name"].Value, child.Attributes["Value"].Value);
                         break;
                     case "ODU":
                         _odu = new ODU(child);
@@ -126,8 +126,8 @@ namespace BelviDex.NET_XLS
         {
             try
             {
-                this.name = ((XmlElement) node).Attributes["Name"].Value;
-                this.value = ((XmlElement) node).Attributes["Value"].Value;
+                this.name = node.Attributes["Name"].Value;
+                this.value = node.Attributes["Value"].Value;
             }
             catch (Exception)
             {
@@ -160,7 +160,7 @@ namespace BelviDex.NET_XLS
                         }
                         break;
                     case "Item":
-                        _items.Add(((XmlElement) child).Attributes["Name"].Value, ((XmlElement) child).Attributes["Value"].Value);
+                        _items.Add(child.Attributes["Name"].Value, child.Attributes["Value"].Value);
                         break;
                 }
             }
@@ -193,7 +193,7 @@ namespace BelviDex.NET_XLS
             foreach (XmlNode child in node)
             {
                 if (child.Name == "Item")
-                    _items.Add(((XmlElement)child).Attributes["Name"].Value, ((XmlElement)child).Attributes["Value"].Value);
+                    _items.Add(child.Attributes["Name"].Value, child.Attributes["Value"].Value);
             }
         }
         public string FindItem(string key)
