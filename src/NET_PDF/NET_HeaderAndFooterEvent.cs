@@ -50,7 +50,7 @@ namespace BelviDex.NET_PDF
         /// <summary>
         /// 页眉页脚字体
         /// </summary>
-        public Font font = BelviDex._PDF.PDF_GT.BaseFontAndSize(BelviDex._PDF.PDF_GT.FontFamily.CALIBRI, 10, 0, BaseColor.GRAY);
+        public Font font = BelviDex._PDF.PDF_GT.BaseFontAndSize(BelviDex._PDF.PDF_GT.FontFamily.CALIBRI, 10, Font.NORMAL, BaseColor.GRAY);
 
         /// <summary>
         /// 页眉表格对象
@@ -96,7 +96,7 @@ namespace BelviDex.NET_PDF
         /// <param name="horizontalAlignment"></param>
         /// <param name="verticalAlignment"></param>
         /// <returns></returns>
-        public PdfPCell GenerateNoBorderCell(int horizontalAlignment = 0, int verticalAlignment = Element.ALIGN_MIDDLE)
+        public PdfPCell GenerateNoBorderCell(int horizontalAlignment = Element.ALIGN_LEFT, int verticalAlignment = Element.ALIGN_MIDDLE)
         {
             PdfPCell cell = new PdfPCell();
             cell.BorderWidthBottom = 0;
@@ -118,7 +118,7 @@ namespace BelviDex.NET_PDF
         /// <param name="horizontalAlignment"></param>
         /// <param name="verticalAlignment"></param>
         /// <returns></returns>
-        public PdfPCell GenerateBorderCell(float bottom, float left, float top, float right, int horizontalAlignment = 0, int verticalAlignment = Element.ALIGN_MIDDLE)
+        public PdfPCell GenerateBorderCell(float bottom, float left, float top, float right, int horizontalAlignment = Element.ALIGN_LEFT, int verticalAlignment = Element.ALIGN_MIDDLE)
         {
             PdfPCell cell = new PdfPCell();
             cell.BorderWidthBottom = bottom;

@@ -153,11 +153,11 @@ namespace BelviDex.NET_PDF
         /// <summary>
         /// 页眉
         /// </summary>
-        public Font FontHeader = BelviDex._PDF.PDF_GT.BaseFontAndSize(BelviDex._PDF.PDF_GT.FontFamily.CALIBRI, 9, 0, BaseColor.GRAY);
+        public Font FontHeader = BelviDex._PDF.PDF_GT.BaseFontAndSize(BelviDex._PDF.PDF_GT.FontFamily.CALIBRI, 9, Font.NORMAL, BaseColor.GRAY);
         /// <summary>
         /// 页脚
         /// </summary>
-        public Font FontFooter = BelviDex._PDF.PDF_GT.BaseFontAndSize(BelviDex._PDF.PDF_GT.FontFamily.CALIBRI, 9, 0, BaseColor.GRAY);
+        public Font FontFooter = BelviDex._PDF.PDF_GT.BaseFontAndSize(BelviDex._PDF.PDF_GT.FontFamily.CALIBRI, 9, Font.NORMAL, BaseColor.GRAY);
         #endregion
 
         #region 类属性
@@ -518,7 +518,7 @@ namespace BelviDex.NET_PDF
         /// </summary>
         /// <param name="str">文字</param>
         /// <param name="font">自定义字体</param>
-        public void AddParagraph(string str, Font font, int alignment = 0)
+        public void AddParagraph(string str, Font font, int alignment = Element.ALIGN_LEFT)
         {
             if (XDocument == null)
             {

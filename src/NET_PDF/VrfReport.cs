@@ -158,11 +158,11 @@ namespace BelviDex.NET_PDF
         {
             PdfPTable htable = new PdfPTable(2);
 
-            PdfPCell cell = PDF_GT.GenerateBorderCell(0.5f, 0, 0, 0, PdfPCell.ALIGN_LEFT, 6);
+            PdfPCell cell = PDF_GT.GenerateBorderCell(0.5f, 0, 0, 0, PdfPCell.ALIGN_LEFT, PdfPCell.ALIGN_BOTTOM);
             cell.Phrase = new Paragraph(_projectName + "\n" + _address + "\n" + _date, FontHeader);
             htable.AddCell(cell);
 
-            cell = PDF_GT.GenerateBorderCell(0.5f, 0, 0, 0, PdfPCell.ALIGN_RIGHT, 6);
+            cell = PDF_GT.GenerateBorderCell(0.5f, 0, 0, 0, PdfPCell.ALIGN_RIGHT, PdfPCell.ALIGN_BOTTOM);
 
             if(File.Exists(_Logopath) == true)
             {
@@ -258,8 +258,8 @@ namespace BelviDex.NET_PDF
             int idx = 0;
             foreach (Item item in ItemList._items)
             {
-                SetCellValue(idx, 0, item.Name, 1);
-                SetCellValue(idx, 1, item.Value, 1);
+                SetCellValue(idx, 0, item.Name, Element.ALIGN_CENTER);
+                SetCellValue(idx, 1, item.Value, Element.ALIGN_CENTER);
                 idx++;
             }
             AppendTable();
@@ -273,7 +273,7 @@ namespace BelviDex.NET_PDF
             int idx = 0;
             for (int i = 0; i < table.column_head.Count; i++)
             {
-                SetCellValue(idx, i, table.column_head[i], 1); 
+                SetCellValue(idx, i, table.column_head[i], Element.ALIGN_CENTER); 
             }
 
        
@@ -286,7 +286,7 @@ namespace BelviDex.NET_PDF
 
                     for (int j = 0; j < row.Count; j++)
                     {
-                        SetCellValue(idx, j, row[j], 1);
+                        SetCellValue(idx, j, row[j], Element.ALIGN_CENTER);
                     }
 
                     idx++;
@@ -333,13 +333,13 @@ namespace BelviDex.NET_PDF
 
             if (col1 != 0)
             {
-                SetCellValue(row, 0, table.column_head[0], 1);
-                SetCellValue(row, 1, table.column_head[1], 1);
+                SetCellValue(row, 0, table.column_head[0], Element.ALIGN_CENTER);
+                SetCellValue(row, 1, table.column_head[1], Element.ALIGN_CENTER);
             }
 
             for (int j = 0, i = col1; j < (table.column_head.Count) && (i <= col2) ; j++, i++)
             {
-                SetCellValue(row, j + idx, table.column_head[i], 1);
+                SetCellValue(row, j + idx, table.column_head[i], Element.ALIGN_CENTER);
             }
 
             row = 1;
@@ -348,13 +348,13 @@ namespace BelviDex.NET_PDF
                 Dictionary<int, String> rows = table.rowList[i];
                 if (col1 != 0)
                 {
-                    SetCellValue(row, 0, rows[0], 1);
-                    SetCellValue(row, 1, rows[1], 1);
+                    SetCellValue(row, 0, rows[0], Element.ALIGN_CENTER);
+                    SetCellValue(row, 1, rows[1], Element.ALIGN_CENTER);
                 }
                 
                 for (int j = 0, k = col1; j < (table.column_head.Count) && (k <= col2); j++, k++)
                 {
-                    SetCellValue(row, j + idx, rows[k], 1);
+                    SetCellValue(row, j + idx, rows[k], Element.ALIGN_CENTER);
                 }
 
 
@@ -381,11 +381,11 @@ namespace BelviDex.NET_PDF
             {
                 XTable = new PdfPTable(widths);
                 XTable.WidthPercentage = 100;
-                XTable.HorizontalAlignment = 1;
+                XTable.HorizontalAlignment = Element.ALIGN_CENTER;
 
                 for (int col = 0; (col < table.column_head.Count) && (col <= col2); col++)
                 {
-                        AppendCell(table.column_head[col], 1, 1, 1, false, 219, 251, 219);
+                        AppendCell(table.column_head[col], 1, 1, Element.ALIGN_CENTER, false, 219, 251, 219);
                 }
 
                 for (int row = 0; row < table.rowList.Count; row++)
@@ -415,11 +415,11 @@ namespace BelviDex.NET_PDF
 
                                 if(col == 0)
                                 {
-                                    AppendCell(value, rows, 1, 1, false, 219, 251, 219);
+                                    AppendCell(value, rows, 1, Element.ALIGN_CENTER, false, 219, 251, 219);
                                 }
                                 else
                                 {
-                                    AppendCell(value, rows, 1, 1, false);
+                                    AppendCell(value, rows, 1, Element.ALIGN_CENTER, false);
                                 }
                             }
                         }
@@ -427,11 +427,11 @@ namespace BelviDex.NET_PDF
                         {
                             if(col == 0)
                             {
-                                AppendCell(value, rows, 1, 1, false, 219, 251, 219);
+                                AppendCell(value, rows, 1, Element.ALIGN_CENTER, false, 219, 251, 219);
                             }
                             else
                             {
-                                AppendCell(value, rows, 1, 1, false);
+                                AppendCell(value, rows, 1, Element.ALIGN_CENTER, false);
                             }
                         }
                     }
@@ -449,7 +449,7 @@ namespace BelviDex.NET_PDF
             {
                 if (value == String.Empty) return;
 
-                SetCellValue(row, col, value, 1);
+                SetCellValue(row, col, value, Element.ALIGN_CENTER);
 
                 int rows = 1;
                 for (int curRow = row; curRow < table.rowList.Count; curRow++)
@@ -466,7 +466,7 @@ namespace BelviDex.NET_PDF
             }
             else
             {
-                SetCellValue(row, col, value, 1);
+                SetCellValue(row, col, value, Element.ALIGN_CENTER);
             }
         }
 

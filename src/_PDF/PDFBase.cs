@@ -494,7 +494,7 @@ namespace BelviDex._PDF
                 return;
 
             Paragraph para = new Paragraph(str, H1);
-            para.Alignment = 1;
+            para.Alignment = Element.ALIGN_CENTER;
             para.SetLeading(1.0f, 1.0f);
             XDocument.Add(para);
         }
@@ -570,7 +570,7 @@ namespace BelviDex._PDF
             paragraph.SetLeading(1f, 1f);
             XDocument.Add(paragraph);
         }
-        public static void AddParagraph(string str, iTextSharp.text.Font font, int alignment = 0)
+        public static void AddParagraph(string str, iTextSharp.text.Font font, int alignment = Element.ALIGN_LEFT)
         {
             if (XDocument == null)
                 return;

@@ -165,7 +165,7 @@ namespace BelviDex._PDF
         public static Font BaseFontAndSize(FontFamily fontfamily, float size, int style, BaseColor baseColor)
         {
             BaseFont baseFont = GetBaseFont(fontfamily, "Identity-H", false);
-            int st = style < -1 ? 0 : style;
+            int st = style < Font.UNDEFINED ? Font.NORMAL : style;
             //Style:0=常规,1=粗体,2=斜体,3=粗斜体
 
 
