@@ -196,13 +196,13 @@ namespace BelviDex.NET_PDF
 
         }
 
-        public system(XmlNode ndoe)
+        public system(XmlNode node)
         {
             ele_Tables.Clear();
 
             vrfTable tab;
 
-            foreach (XmlNode item in ndoe.ChildNodes)
+            foreach (XmlNode item in node.ChildNodes)
             {
                 switch(item.Name)
                 {

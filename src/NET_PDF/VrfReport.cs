@@ -213,7 +213,7 @@ namespace BelviDex.NET_PDF
                 }
                 if (m_bPrint[PRINT_B] == true)
                 {
-                    PrintMaterList(pagenumber);
+                    PrintMaterialList(pagenumber);
                     pagenumber++;
                 }
 
@@ -222,7 +222,7 @@ namespace BelviDex.NET_PDF
                 {
                     if (sys1 != null)
                     {
-                        InsetBreak(0);
+                        InsertBreak(0);
                         AppendH2(pagenumber.ToString() + ".GROUP " + systemPageNumber++);
                         PrintSystem(sys1, pagenumber);
                         
@@ -241,7 +241,7 @@ namespace BelviDex.NET_PDF
             return true;
         }
 
-        void InsetBreak(int nType)
+        void InsertBreak(int nType)
         {
             if (ResetPageSize(nType == 0 ? PDF_GT.XPageSize.LETTER_L : PDF_GT.XPageSize.LETTER_P))
             {
@@ -477,7 +477,7 @@ namespace BelviDex.NET_PDF
             AppendItems(_Project._project_parameter, new float[] { 3, 1 }, false, true);
         }
 
-        void PrintMaterList(int index)
+        void PrintMaterialList(int index)
         {
             vrfTable table = _Project._project_material_list;
             AppendH2(index.ToString() + "." + table._Title);
@@ -501,7 +501,7 @@ namespace BelviDex.NET_PDF
             vrfTable idu;
             if (m_bPrint[PRINT_G2] == true)
             {
-                if (m_bPrint[PRINT_G1] == true) InsetBreak(1);
+                if (m_bPrint[PRINT_G1] == true) InsertBreak(1);
 
                 idu = pSys.idu_spec;
                 title = string.Format("{0}.{1} {2}", index, paragraph++, idu._Title);
@@ -527,7 +527,7 @@ namespace BelviDex.NET_PDF
             }
             if (m_bPrint[PRINT_G3] == true)
             {
-                if (m_bPrint[PRINT_G1] == true || m_bPrint[PRINT_G2] == true)  InsetBreak(1);
+                if (m_bPrint[PRINT_G1] == true || m_bPrint[PRINT_G2] == true)  InsertBreak(1);
                 title = string.Format("{0}.{1} {2}", index, paragraph++, pSys.check_result._Title);
                 AppendH2(title);
                 AppendItems(pSys.check_result, new float[] { 2, 3 }, false, true);
@@ -536,9 +536,9 @@ namespace BelviDex.NET_PDF
                 {
                     AppendH3(tab._Title);
 
-                    int tableColums = tab.column_head.Count;
-                    float[] widths = PDF_GT.TableWidth(tableColums);
-                    float width = 9.0f / (tableColums - 1);
+                    int tableColumns = tab.column_head.Count;
+                    float[] widths = PDF_GT.TableWidth(tableColumns);
+                    float width = 9.0f / (tableColumns - 1);
                     for(int i=1; i<widths.Length; i++)
                     {
                         widths[i] = width;
@@ -549,7 +549,7 @@ namespace BelviDex.NET_PDF
             }
             if (m_bPrint[PRINT_G4] == true)
             {
-                InsetBreak(1);
+                InsertBreak(1);
                 title = string.Format("{0}.{1} {2}", index, paragraph++, pSys.graphpath._Title1);
                 AppendH2(title);
                 if (pSys.graphpath.ExistPipingDiagram() == true)
@@ -561,7 +561,7 @@ namespace BelviDex.NET_PDF
                 
                 if (pSys.graphpath.ExistmodelDiagram() == true)
                 {
-                    InsetBreak(0);
+                    InsertBreak(0);
 
                     foreach (String path in pSys.graphpath.commbin_link_model_diagram)
                     {
@@ -573,7 +573,7 @@ namespace BelviDex.NET_PDF
             {
                 if (pSys.graphpath.ExistWiringDiagram() == true)
                 {
-                    InsetBreak(0);
+                    InsertBreak(0);
 
                     title = string.Format("{0}.{1} {2}", index, paragraph++, pSys.graphpath._Title3);
 

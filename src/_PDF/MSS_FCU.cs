@@ -65,7 +65,7 @@ namespace BelviDex._PDF
         public override PdfPTable GenerateHeader(PdfWriter writer)
         {
             PdfPTable header1 = new PdfPTable(2);
-            PdfPCell cellLogp = PDF_GT.GenerateBorderCell(0.5F,0,0,0, Element.ALIGN_LEFT, Element.ALIGN_BOTTOM);
+            PdfPCell cellLogo = PDF_GT.GenerateBorderCell(0.5F,0,0,0, Element.ALIGN_LEFT, Element.ALIGN_BOTTOM);
 
             //算求条件Logopath不存在则不显示
             if (File.Exists(_Logopath))
@@ -76,10 +76,10 @@ namespace BelviDex._PDF
                 img.Alignment = Element.ALIGN_LEFT;
               
                
-                cellLogp.FixedHeight = PDFBase.HeaderHeight;
-                cellLogp.AddElement(img);
+                cellLogo.FixedHeight = PDFBase.HeaderHeight;
+                cellLogo.AddElement(img);
             }
-            header1.AddCell(cellLogp);
+            header1.AddCell(cellLogo);
             
             
             PdfPCell cellRight = PDF_GT.GenerateBorderCell(0.5F, 0, 0, 0, Element.ALIGN_RIGHT, Element.ALIGN_BOTTOM);

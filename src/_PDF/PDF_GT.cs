@@ -361,11 +361,11 @@ namespace BelviDex._PDF
 
         #region 拆分PDF文件
 
-        private void SplitPdf(byte[] imageCONTENT, string sImagePath, List<int> list)
+        private void SplitPdf(byte[] pdfContent, string splitPdfPath, List<int> list)
         {
-            PdfReader reader = new PdfReader(imageCONTENT);
+            PdfReader reader = new PdfReader(pdfContent);
 
-            FileStream fs = new FileStream(sImagePath, FileMode.Create);
+            FileStream fs = new FileStream(splitPdfPath, FileMode.Create);
 
             Document document = null;
             PdfCopy pdfCopy = null;

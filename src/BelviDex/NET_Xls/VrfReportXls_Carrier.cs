@@ -236,7 +236,7 @@ namespace BelviDex.NET_XLS
             }
 
         }
-        protected void makeTiele(ref Microsoft.Office.Interop.Excel.Worksheet ws)
+        protected void makeTitle(ref Microsoft.Office.Interop.Excel.Worksheet ws)
         {
             _xls.SetCellValue(ws, 1, 1, "SPECIFIED");
             _xls.UniteCells(ws, 1, 1, 1, 5);
@@ -249,7 +249,7 @@ namespace BelviDex.NET_XLS
             _xls.UniteCells(ws, 2, 6, 2, 10);
             _xls.SetCellValue(ws, 2, 11, "Outdoor Unit");
             _xls.UniteCells(ws, 2, 11, 2, 12);
-            string[] tailes = {
+            string[] titles = {
                 "SYSTEM",
                 "Room",
                 "IDU Ref",
@@ -278,7 +278,7 @@ namespace BelviDex.NET_XLS
                                 10.44f// "CU T (kW)"
                              };
             int index = 1;
-            foreach (string title in tailes)
+            foreach (string title in titles)
             {
                 _xls.SetCellWidth(ws, 3,index, 3, index, widths[index - 1]);
                 _xls.SetCellValue(ws,3, index++, title);
@@ -299,7 +299,7 @@ namespace BelviDex.NET_XLS
                 foreach (XSheet sheet in _Project._sheets)
                 {
                      Microsoft.Office.Interop.Excel.Worksheet ws = _xls.GetSheet(_Project._sheets.IndexOf(sheet) + 1);
-                     makeTiele(ref ws);
+                     makeTitle(ref ws);
                      int r = 3;
                      foreach (XSystem sys in sheet._systems)
                      {

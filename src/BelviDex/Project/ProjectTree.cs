@@ -46,17 +46,17 @@ namespace BelviDex.Project
         /// </summary>
         public static ProjectTree Read(string path)
         {
-            ProjectTree balanceObj = null;
+            ProjectTree tree = null;
             if (!File.Exists(path))
-                return balanceObj;
+                return tree;
             using (FileStream xmlstream = File.Open(path, FileMode.Open))
             {
                 XmlSerializer serializer = new XmlSerializer(typeof(ProjectTree));
-                balanceObj = (ProjectTree)serializer.Deserialize(xmlstream);
+                tree = (ProjectTree)serializer.Deserialize(xmlstream);
                 xmlstream.Dispose();
             }
 
-            return balanceObj;
+            return tree;
         }
         #endregion
     }
